@@ -335,6 +335,67 @@ namespace MineVia
             }
         }
 
+        event ITallalorVoyWklsEngEvents_OnExecutionCompleteEventHandler ITallalorVoyWklsEngEvents_Event.OnExecutionComplete
+        {
+            add { add_OnExecutionComplete(value); }
+            remove { remove_OnExecutionComplete(value); }
+        }
+
+        event ITallalorVoyWklsEngEvents_OnJobRunStartEventHandler ITallalorVoyWklsEngEvents_Event.OnJobRunStart
+        {
+            add { add_OnJobRunStart(value); }
+            remove { remove_OnJobRunStart(value); }
+        }
+
+        event ITallalorVoyWklsEngEvents_OnAcquisitionSampleRunStartEventHandler ITallalorVoyWklsEngEvents_Event.OnAcquisitionSampleRunStart
+        {
+            add { add_OnAcquisitionSampleRunStart(value); }
+            remove { remove_OnAcquisitionSampleRunStart(value); }
+        }
+
+        event ITallalorVoyWklsEngEvents_OnAcquisitionSampleRunEndEventHandler ITallalorVoyWklsEngEvents_Event.OnAcquisitionSampleRunEnd
+        {
+            add { add_OnAcquisitionSampleRunEnd(value); }
+            remove { remove_OnAcquisitionSampleRunEnd(value); }
+        }
+
+        event ITallalorVoyWklsEngEvents_OnRunStartEventHandler ITallalorVoyWklsEngEvents_Event.OnRunStart
+        {
+            add { add_OnRunStart(value); }
+            remove { remove_OnRunStart(value); }
+        }
+
+        event ITallalorVoyWklsEngEvents_NotifyChangeEventHandler ITallalorVoyWklsEngEvents_Event.NotifyChange
+        {
+            add { add_NotifyChange(value); }
+            remove { remove_NotifyChange(value); }
+        }
+
+        event ITallalorVoyWklsEngEvents_OnJobRunStartWithDataEventHandler ITallalorVoyWklsEngEvents_Event.OnJobRunStartWithData
+        {
+            add { add_OnJobRunStartWithData(value); }
+            remove { remove_OnJobRunStartWithData(value); }
+        }
+
+        public void Finalize()
+        {
+            lock (this)
+            {
+                if (m_ConnectionPoint != null)
+                {
+                    int aEventSinkHelperCount = m_aEventSinkHelpers.Count;
+                    for (int index = 0; (index < aEventSinkHelperCount); index++)
+                    {
+                        ITallalorVoyWklsEngEvents_SinkHelper sinkHelper = ((ITallalorVoyWklsEngEvents_SinkHelper)(m_aEventSinkHelpers[index]));
+                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+            }
+        }
+
         public ITallalorVoyWklsEngEvents_EventProvider(object pNotifySource)
         {
             m_ConnectionPointContainer = ((IConnectionPointContainer)(pNotifySource));

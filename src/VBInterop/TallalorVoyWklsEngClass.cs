@@ -128,5 +128,19 @@ namespace MineVia
 
 		[MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void NotifyWDMChanges([In()] [MarshalAs(UnmanagedType.BStr)] string Cookie, [In()] [MarshalAs(UnmanagedType.BStr)] string EventMsgXML);
+
+        public virtual extern event ITallalorVoyWklsEngEvents_OnExecutionCompleteEventHandler OnExecutionComplete;
+
+        public virtual extern event ITallalorVoyWklsEngEvents_OnJobRunStartEventHandler OnJobRunStart;
+
+        public virtual extern event ITallalorVoyWklsEngEvents_OnAcquisitionSampleRunStartEventHandler OnAcquisitionSampleRunStart;
+
+        public virtual extern event ITallalorVoyWklsEngEvents_OnAcquisitionSampleRunEndEventHandler OnAcquisitionSampleRunEnd;
+
+        public virtual extern event ITallalorVoyWklsEngEvents_OnRunStartEventHandler OnRunStart;
+
+        public virtual extern event ITallalorVoyWklsEngEvents_NotifyChangeEventHandler NotifyChange;
+
+        public virtual extern event ITallalorVoyWklsEngEvents_OnJobRunStartWithDataEventHandler OnJobRunStartWithData;
     }
 }

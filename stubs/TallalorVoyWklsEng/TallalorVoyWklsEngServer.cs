@@ -143,9 +143,8 @@ namespace MineVia.Stubs
         
         public int GetCurrentJobID(out object plWklBatchID, out EnumJobType penumJobType)
         {
-            plWklBatchID = m_BatchID;
             penumJobType = EnumJobType.JobType_Acquisition;
-            return m_SampleIndex;
+            return GetCurrentJobIndex(out plWklBatchID);
         }
         
         public int GetCurrentJobIndex(out object plWklBatchID)

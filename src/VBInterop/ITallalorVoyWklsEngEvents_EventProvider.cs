@@ -377,7 +377,12 @@ namespace MineVia
             remove { remove_OnJobRunStartWithData(value); }
         }
 
-        public void Finalize()
+        ~ITallalorVoyWklsEngEvents_EventProvider()
+        {
+            Cleanup();
+        }
+
+        private void Cleanup()
         {
             lock (this)
             {
@@ -403,7 +408,7 @@ namespace MineVia
 
         public void Dispose()
         {
-            Finalize();
+            Cleanup();
             System.GC.SuppressFinalize(this);
         }
     }

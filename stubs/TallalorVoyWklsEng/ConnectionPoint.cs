@@ -27,6 +27,9 @@ namespace MineVia.Stubs
         public int m_RefCount;
         private int m_LastCookie;
         private IConnectionPoint m_HandedOut;
+        // Still reachable after its release: Mono finalizes an unreachable RCW and the provider that holds it in
+        // any order, and a released RCW aborts the provider's finalizer when it unadvises through it.
+        private IConnectionPoint m_Released;
         
         public ConnectionPoint()
         {
@@ -86,6 +89,7 @@ namespace MineVia.Stubs
             if (m_HandedOut != null)
             {
                 Marshal.ReleaseComObject(m_HandedOut);
+                m_Released = m_HandedOut;
                 m_HandedOut = null;
             }
             pdwCookie = ++m_LastCookie;

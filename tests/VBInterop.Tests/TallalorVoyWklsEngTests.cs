@@ -3,6 +3,7 @@ namespace MineVia.Tests
     using System;
     using System.Collections.Generic;
     using System.Runtime.InteropServices;
+    using System.Threading;
     using MineVia.Stubs;
     using Xunit;
     
@@ -149,7 +150,7 @@ namespace MineVia.Tests
         }
         
         [Fact]
-        public void RemovingAHandlerUnadvisesOnlyItsSinkAndDisposeUnadvisesTheRest()
+        public void RemovingAHandlerUnadvisesOnlyItsSinkAndDisposeOrFinalizingUnadvisesTheRest()
         {
             ITallalorVoyWklsEngEvents_NotifyChangeEventHandler first = (source, message) => m_Raised.Add("first");
             ITallalorVoyWklsEngEvents_NotifyChangeEventHandler second = (source, message) => m_Raised.Add("second");
@@ -166,6 +167,15 @@ namespace MineVia.Tests
             m_Engine.NotifyChanges(0, 0);
             Assert.Equal(new[] { "second", "first" }, m_Raised);
             ((IDisposable)m_Events).Dispose();
+            Assert.Empty(m_Server.m_ConnectionPoint.m_Sinks);
+            Assert.Equal(0, m_Server.m_ConnectionPoint.m_RefCount);
+            // A provider let go without removing its handler or Dispose does the same when it is finalized; it is
+            // made on a thread of its own, so that no stale reference to it stays on this stack.
+            Thread subscriber = new Thread(() => ((ITallalorVoyWklsEngEvents_Event)Activator.CreateInstance(m_Events.GetType(), m_Engine)).NotifyChange += first);
+            subscriber.Start();
+            subscriber.Join();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             Assert.Empty(m_Server.m_ConnectionPoint.m_Sinks);
             Assert.Equal(0, m_Server.m_ConnectionPoint.m_RefCount);
         }

@@ -22,10 +22,6 @@ namespace MineVia
             {
                 m_OnExecutionCompleteDelegate(pResultState, plWklBatchID, bstrFailedSampleInfo);
             }
-            else
-            {
-                return;
-            }
         }
 
         public void OnJobRunStart(object plWklBatchID, int lJobIndex, EnumJobType enumJobType)
